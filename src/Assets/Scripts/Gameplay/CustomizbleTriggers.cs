@@ -206,7 +206,7 @@ public class CustomizbleTriggers : MonoBehaviour
     IEnumerator Delay()
     {
         int counterIndex = 0;
-        while (counterIndex < EnableObjects.Length - 1)
+        while (counterIndex < EnableObjects.Length)
         {
             EnableObjects[counterIndex].SetActive(true);
             yield return new WaitForSeconds(0.5f);
