@@ -107,7 +107,7 @@ public class LevelSelectScript : MonoBehaviour
         {
             if (ColorUtility.TryParseHtmlString(ColorHex[IDNumber], out newColor))
             {
-                LevelName.text = "<color=" + ColorHex[IDNumber] + LevelNames[IDNumber] + "</color>";
+                LevelName.text = "<color=" + ColorHex[IDNumber] + ">" + LevelNames[IDNumber] + "</color>";
                 Outlines[indexCounter].color = newColor;
                 SelectPrompt.color = newColor;
                 ColorChangingFont[0].color = newColor;
@@ -128,7 +128,7 @@ public class LevelSelectScript : MonoBehaviour
         {
             if (ColorUtility.TryParseHtmlString(ColorHex[IDNumber], out newColor))
             {
-                LevelName.text = "<color=" + ColorHex[IDNumber] + LevelNames[IDNumber] + "</color>";
+                LevelName.text = "<color=" + ColorHex[IDNumber] + ">" + LevelNames[IDNumber] + "</color>";
                 Outlines[indexCounter].color = newColor;
                 SelectPrompt.color = newColor;
                 ColorChangingFont[0].color = newColor;
