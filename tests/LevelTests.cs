@@ -127,6 +127,7 @@ public class LevelTests
         Run(2);
         level.Press("Space", 1);
         Assert.Equal(3, level.controller.moveSpeed);
+        Assert.Equal(1.5f, level.controller.trail.GetComponent<ParticleSystem>().main.simulationSpeed);
         level.Play(0.34f);
         Assert.Equal(2, level.controller.moveSpeed);
         level.Play(1);
@@ -210,6 +211,8 @@ public class LevelTests
         Assert.Equal(27, level.progress.CurProg);
         Assert.True(level.wall.activeSelf);
         Assert.False(level.bridge.activeSelf);
+        Assert.Equal(level.pause.normalColor, level.ground.color);
+        Assert.Equal(level.player.transform.position.x - 3, level.mainCamera.transform.position.x, 2);
         level.Press("Space", 1.8f);
         level.Press("Space", 3.98f);
         level.Play(1);
@@ -217,6 +220,7 @@ public class LevelTests
         AssertAt(9.5f, 5.5f);
         Assert.Equal(-90, level.controller.rotationDirection);
         Assert.Equal(41, level.progress.CurProg);
+        Assert.True(level.cameraOffset.enabled);
         Assert.Equal("Spin Reverse", level.spin.state);
     }
 
@@ -229,6 +233,7 @@ public class LevelTests
         Assert.Equal("Transition To Ending", level.collision.continuationScreen.state);
         level.Press("Space", 1.1f);
         AssertAt(0.5f, 0.5f);
+        Assert.False(level.lamp2.activeSelf || level.bridge.activeSelf);
     }
 
     [Fact]
@@ -256,7 +261,7 @@ public class LevelTests
         level.Press("Space", 0.1f);
         Assert.Equal(6, level.progress.Lives);
         level.Play(10);
-        Assert.Equal(7, level.progress.Lives);
+        Assert.Equal("7/15", level.progress.LivesDisplay.text);
     }
 
     [Fact]

@@ -44,8 +44,10 @@ public class MenuTests
         menu.Press("Left", 1.1f);
         Assert.Equal(1, select.IDNumber);
         Assert.Equal("Background 2 Reverse", select.Backgrounds.state);
-        Assert.False(select.Profiles[2].activeSelf);
+        Assert.False(select.Profiles[2].activeSelf || select.Lights[2].activeSelf);
         Assert.Equal("Song 2", select.audioPlayer.clip.name);
+        menu.Press("Left");
+        Assert.False(select.Left.interactable);
     }
 
     [Fact]
