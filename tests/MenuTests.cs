@@ -61,8 +61,10 @@ public class MenuTests
     [Fact]
     public void EachPressTurnsTheMenuBooksBetween90And0()
     {
+        menu.books.rotation = Quaternion.Euler(10, 0, 0);
         menu.Press("Mouse", 0.1f);
         Assert.Equal(90, menu.BooksAngle, 3);
+        Assert.Equal(10, menu.books.eulerAngles.x, 3);
         menu.Press("Space", 0.1f);
         Assert.Equal(0, menu.BooksAngle, 3);
         menu.Press("UpArrow", 0.1f);

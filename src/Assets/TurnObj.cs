@@ -10,7 +10,7 @@ public class TurnObj : MonoBehaviour
 
     void Update()
     {
-        objectToRotate.transform.rotation = Quaternion.Euler(objectToRotate.transform.rotation.x, RotationValue, objectToRotate.transform.rotation.z);
+        objectToRotate.transform.rotation = Quaternion.Euler(objectToRotate.transform.eulerAngles.x, RotationValue, objectToRotate.transform.eulerAngles.z);
 
         if (Input.GetMouseButtonDown(0))
         {

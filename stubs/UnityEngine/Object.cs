@@ -118,6 +118,21 @@ namespace UnityEngine
 
         public Vector3 right => rotation * Vector3.right;
 
+        // The rotation as Unity's angles in degrees, 0 to 360: about z, then x, then y.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                var q = rotation;
+                double x = Math.Asin(Mathf.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1));
+                double y = Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                double z = Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+            }
+        }
+
+        static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
+
         public void SetParent(Transform newParent)
         {
             var world = position;
