@@ -309,6 +309,8 @@ public class LevelTests
         Assert.Equal(540, Screen.height);
         Assert.Equal(200, Application.targetFrameRate);
         Assert.Matches(@"^50(\.\d+)?FPS\n480 x 270$", level.fps.text);
+        new LevelScene().Play(Scene.Step); // the scene loaded again
+        Assert.Equal(960, Screen.width);
     }
 
     [Fact]

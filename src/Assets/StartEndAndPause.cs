@@ -58,7 +58,7 @@ public class StartEndAndPause : MonoBehaviour
 
     void Awake()
     {
-        Screen.SetResolution(Screen.width / 2, Screen.height / 2, true);
+        Screen.SetResolution(Screen.currentResolution.width / 2, Screen.currentResolution.height / 2, true);
         Application.targetFrameRate = 200;
     }
     void Update()

@@ -8,12 +8,18 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1920;
         public static int height { get; internal set; } = 1080;
+        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 }; // the display's own
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
         }
+    }
+
+    public struct Resolution
+    {
+        public int width, height;
     }
 
     public static class Application

@@ -39,8 +39,6 @@ namespace UnityEngine
             Time.deltaTime = Time.unscaledDeltaTime = 0;
             Input.pressed = KeyCode.None;
             Input.touched = false;
-            Screen.width = 1920;
-            Screen.height = 1080;
             Application.targetFrameRate = -1;
             Application.quitRequested = false;
             Application.openedURL = null;
