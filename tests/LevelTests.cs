@@ -262,6 +262,9 @@ public class LevelTests
         Assert.Equal(6, level.progress.Lives);
         level.Play(10);
         Assert.Equal("7/15", level.progress.LivesDisplay.text);
+        level.Press("Space", 1.1f);
+        level.Press("Space", 10);
+        Assert.Equal(7, level.progress.Lives); // one regain at a time
     }
 
     [Fact]

@@ -54,6 +54,7 @@ public class StartEndAndPause : MonoBehaviour
     public GameObject groundChecker; //Used for setting the ground checker to enabled after pause
 
     public bool StartingDelay;//Stops sound spam
+    private bool RegainingLives;//Keeps one regain running at a time
     public Button Restart;
 
     void Awake()
@@ -297,12 +298,14 @@ public class StartEndAndPause : MonoBehaviour
     }
     private IEnumerator LivesRegain()
     {
+        RegainingLives = true;
         while (progressCounter.Lives < 15)
         {
             yield return new WaitForSeconds(Seconds);
             progressCounter.Lives = progressCounter.Lives + 1;
             Debug.Log("New Life Added");
         }
+        RegainingLives = false;
     }
 
     private IEnumerator SpamFix()
@@ -330,7 +333,7 @@ public class StartEndAndPause : MonoBehaviour
         Arrow.Play("Tendril Shrink");
         controller.CanMove = true;
         FixedColors = false;
-        if (progressCounter.Lives <= 7)
+        if (progressCounter.Lives <= 7 && !RegainingLives)
         {
             StartCoroutine("LivesRegain");
         }
