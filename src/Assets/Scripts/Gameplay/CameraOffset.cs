@@ -14,12 +14,11 @@ public class CameraOffset : MonoBehaviour
 
     void LateUpdate()
     {
-        bool follow = true;
-        if (SmoothFollow == !follow)
+        if (SmoothFollow == false)
         {
             transform.position = player.transform.position + offset;
         }
-        else if (SmoothFollow == follow)
+        else if (SmoothFollow == true)
         {
             transform.position = Vector3.Lerp(transform.position, player.transform.position + offset, smoothSpeed * Time.deltaTime);
         }

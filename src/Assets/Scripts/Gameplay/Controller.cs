@@ -19,7 +19,6 @@ public class Controller : MonoBehaviour
 
     void Update()
     {
-        bool keyPress = true;
         if (Instance == true)
             CreateInstance();
         trailBlocks = GameObject.FindGameObjectsWithTag("Trail Block");
@@ -43,7 +42,7 @@ public class Controller : MonoBehaviour
                     StartCoroutine("FixTurns");
                 }
         }
-        else if (UseTouch == keyPress)
+        else if (UseTouch == true)
         {
             if (Input.touchCount > 0)
             {

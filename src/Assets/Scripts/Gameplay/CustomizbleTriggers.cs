@@ -57,7 +57,6 @@ public class CustomizbleTriggers : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        bool triggerBool = true;
         if (ChangeFogColor == true)
             RenderSettings.fogColor = FogColor;
         if (ChangeCameraFieldOfView == true)
@@ -134,12 +133,12 @@ public class CustomizbleTriggers : MonoBehaviour
             }
             if (Enable == true)
             {
-                if (UseDelay == !triggerBool)
+                if (UseDelay == false)
                 {
                     for(int counterIndex = 0; counterIndex < EnableObjects.Length; counterIndex ++)
                         EnableObjects[counterIndex].SetActive(true);
                 }
-                else if (UseDelay == triggerBool)
+                else if (UseDelay == true)
                     StartCoroutine(Delay());
             }
             if (Disable == true)

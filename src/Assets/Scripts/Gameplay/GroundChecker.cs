@@ -8,12 +8,11 @@ public class GroundChecker : MonoBehaviour
 
     void Update()
     {
-        bool groundedValue = true;
-        if (isGrounded == !groundedValue)
+        if (isGrounded == false)
         {
             controller.trail.GetComponent<ParticleSystem>().Pause();
         }
-        else if (isGrounded == groundedValue)
+        else if (isGrounded == true)
         {
             controller.trail.GetComponent<ParticleSystem>().Play();
             collisionDetection.SetActive(true);

@@ -42,7 +42,6 @@ public class LevelSelectScript : MonoBehaviour
 
     public void DetermineID(bool add)
     {
-        bool higherBool = true;
         if (add == false)
         {
             IDNumber--;
@@ -55,7 +54,7 @@ public class LevelSelectScript : MonoBehaviour
             Lights[IDNumber + 1].SetActive(false);
             Lights[IDNumber].SetActive(true);
         }
-        else if (add == higherBool)
+        else if (add == true)
         {
             IDNumber++;
             Camera.Play(CameraAnimationName[IDNumber], -1, 0.0f);
