@@ -21,8 +21,7 @@ public class ProgressCounter : MonoBehaviour
         {
             StartCoroutine("ShowCredits");
         }
-        float frac = CurProg / MaxProg;
-        SetProgress(frac);  
+        SetProgress(CurProg / MaxProg);
 
         if(CurProg >= MaxProg)
         {

@@ -34,8 +34,7 @@ public class LevelSelectScript : MonoBehaviour
         LerpParent.transform.position = Vector3.Slerp(LerpParent.position, Positions[IDNumber], LerpSpeed * Time.deltaTime);
         for (int indexCounter = 0; indexCounter < Islands.Length; indexCounter++)
         {
-            Vector3 temp = new Vector3(Islands[indexCounter].position.x, Mathf.PingPong(PingPongSpeed* Time.time, 0.1f), Islands[indexCounter].position.z);
-            Islands[indexCounter].transform.position = temp;
+            Islands[indexCounter].transform.position = new Vector3(Islands[indexCounter].position.x, Mathf.PingPong(PingPongSpeed* Time.time, 0.1f), Islands[indexCounter].position.z);
         }
         DetermineTextStyle();
     }
