@@ -115,9 +115,9 @@ public class StartEndAndPause : MonoBehaviour
     {
         ReviveSeconds = 10;
         collisionDetection.continuationScreen.Play("Transition To Ending");
-        for (int C1ObjectsShow = 0; C1ObjectsShow < StartUpObjectsReenable.Length; C1ObjectsShow++)
+        for (int StartUpObjectsShow = 0; StartUpObjectsShow < StartUpObjectsReenable.Length; StartUpObjectsShow++)
         {
-            StartUpObjectsReenable[C1ObjectsShow].SetActive(true);
+            StartUpObjectsReenable[StartUpObjectsShow].SetActive(true);
         }
 
         HasReachedC1 = false;
@@ -230,13 +230,13 @@ public class StartEndAndPause : MonoBehaviour
                 controller.rotationDirection = 0;
                 controller.gameObject.transform.position = new Vector3(0.5f, 0.3f, 0.5f);
 
-                for (int C1ObjectsShow = 0; C1ObjectsShow < StartUpObjectsReenable.Length; C1ObjectsShow++)
+                for (int StartUpObjectsShow = 0; StartUpObjectsShow < StartUpObjectsReenable.Length; StartUpObjectsShow++)
                 {
-                    StartUpObjectsReenable[C1ObjectsShow].SetActive(true);
+                    StartUpObjectsReenable[StartUpObjectsShow].SetActive(true);
                 }
-                for (int C1ObjectsHide = 0; C1ObjectsHide < StartUpObjectsDisable.Length; C1ObjectsHide++)
+                for (int StartUpObjectsHide = 0; StartUpObjectsHide < StartUpObjectsDisable.Length; StartUpObjectsHide++)
                 {
-                    StartUpObjectsDisable[C1ObjectsHide].SetActive(false);
+                    StartUpObjectsDisable[StartUpObjectsHide].SetActive(false);
                 }
                 for (int Animations = 0; Animations < StartUpAnimators.Length; Animations++)
                 {
@@ -281,7 +281,7 @@ public class StartEndAndPause : MonoBehaviour
                 ResetCheck2();
             }
 
-            for (int CustumizeButton = 0; CustumizeButton < Rigged.Length; CustumizeButton++)
+            for (int Count = 0; Count < Rigged.Length; Count++)
             {
                 FixedColors = true;
             }

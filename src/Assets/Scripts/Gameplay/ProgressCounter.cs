@@ -38,7 +38,7 @@ public class ProgressCounter : MonoBehaviour
         CPauseDisplay.text = Crowns + "/3";
     }
 
-    void SetProgress(float myHealth) { ProgressBar.transform.localScale = new Vector3(Mathf.Clamp(myHealth, 0f, 1f), ProgressBar.transform.localScale.y, ProgressBar.transform.localScale.z); }
+    void SetProgress(float fraction) { ProgressBar.transform.localScale = new Vector3(Mathf.Clamp(fraction, 0f, 1f), ProgressBar.transform.localScale.y, ProgressBar.transform.localScale.z); }
 
     IEnumerator ShowCredits()
     {
