@@ -188,7 +188,7 @@ public class StartEndAndPause : MonoBehaviour
         StartCoroutine("TrailFix");
     }
 
-    public IEnumerator Coutndown()
+    public IEnumerator Countdown()
     {
         yield return new WaitForSeconds(0.48f);
 

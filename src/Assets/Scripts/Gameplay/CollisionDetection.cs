@@ -40,7 +40,7 @@ public class CollisionDetection : MonoBehaviour
         pause.ReviveSeconds = 10.0f;
         if (pause.HasReachedC1 == true || pause.HasReachedC2 == true)
         {
-            StartCoroutine(pause.Coutndown());
+            StartCoroutine(pause.Countdown());
             canvas.SetActive(true);
             continuationScreen.Play("Show Continuation Screen");
             timerFill.enabled = true;
