@@ -341,4 +341,4 @@ public class StartEndAndPause : MonoBehaviour
         controller.CanPress = true;
         progressCounter.Lives--;
     }
-} // class StartEndAndPause
+}

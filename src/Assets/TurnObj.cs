@@ -38,4 +38,4 @@ public class TurnObj : MonoBehaviour
                 break;
         }
     }
-} // class TurnObj
+}
