@@ -6,9 +6,9 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; internal set; } = 1920;
-        public static int height { get; internal set; } = 1080;
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 }; // the display's own
+        public static int width { get; internal set; } = currentResolution.width;
+        public static int height { get; internal set; } = currentResolution.height;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
